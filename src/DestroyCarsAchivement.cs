@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// Pays 50 gold once enough extra cars are destroyed after this object is enabled, then disables
+/// itself.
+/// </summary>
+public class DestroyCarsAchivement : MonoBehaviour
+{
+    int KillPeople, startcount;
+    PlayfabFacebookAuthExample data;
+
+    private void OnEnable()
+    {
+        data = FindObjectOfType<PlayfabFacebookAuthExample>().GetComponent<PlayfabFacebookAuthExample>();
+
+        // The target is 3 to 5 more cars, because the upper bound of the integer Random.Range is
+        // excluded.
+        KillPeople = Random.Range(3, 6);
+        if (data.playerstats.ContainsKey("carsdestroyed"))
+        {
+            // The baseline is taken on enable, so only cars destroyed after that point count
+            // toward the target.
+            startcount = int.Parse(data.playerstats["carsdestroyed"]);
+        }
+        else
+        {
+            startcount = 0;
+        }
+    }
+    void Update()
+    {
+        // This assumes "carsdestroyed" now exists; int.Parse throws when the key or a number is
+        // absent.
+        if (int.Parse(data.playerstats["carsdestroyed"]) - startcount >= KillPeople)
+        {
+            data.gold += 50;
+            // Deactivating straight after the save stops Update from paying the reward again on
+            // the next frame.
+            data.SaveWithOutLoadingScene();
+
+            this.gameObject.SetActive(false);
+        }
+        else
+        {
+            this.transform.parent.parent.GetChild(0).GetChild(1).gameObject.SetActive(false);
+            this.transform.parent.parent.GetChild(0).GetChild(0).gameObject.SetActive(true);
+
+            this.transform.parent.parent.GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "Kills : " + (startcount + 10 - int.Parse(data.playerstats["peoplekilled"]));
+        }
+    }
+}
