@@ -29,9 +29,9 @@ public class DestroyCarsAchivement : MonoBehaviour
     }
     void Update()
     {
-        // This assumes "carsdestroyed" now exists; int.Parse throws when the key or a number is
-        // absent.
-        if (int.Parse(data.playerstats["carsdestroyed"]) - startcount >= KillPeople)
+        // A player who has destroyed no car yet has no "carsdestroyed" entry, which counts as 0.
+        int destroyedcount = data.playerstats.ContainsKey("carsdestroyed") ? int.Parse(data.playerstats["carsdestroyed"]) : 0;
+        if (destroyedcount - startcount >= KillPeople)
         {
             data.gold += 50;
             // Deactivating straight after the save stops Update from paying the reward again on
@@ -45,7 +45,7 @@ public class DestroyCarsAchivement : MonoBehaviour
             this.transform.parent.parent.GetChild(0).GetChild(1).gameObject.SetActive(false);
             this.transform.parent.parent.GetChild(0).GetChild(0).gameObject.SetActive(true);
 
-            this.transform.parent.parent.GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "Kills : " + (startcount + 10 - int.Parse(data.playerstats["peoplekilled"]));
+            this.transform.parent.parent.GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "Kills : " + (startcount + KillPeople - destroyedcount);
         }
     }
 }

@@ -42,11 +42,11 @@ public class KillingPeopleWithAchiement : MonoBehaviour
             // compare the shooter weapon's weaponName.
             if (meleemanager.rightWeapon)
             {
-                if (meleemanager.rightWeapon.name == WeaponName)
+                // The flag is set only while the named weapon is held, and cleared while another
+                // weapon of the same kind is.
+                killpeoplewithweapon = meleemanager.rightWeapon.name == WeaponName;
+                if (killpeoplewithweapon)
                 {
-                    // The flag is set only while the named weapon is held; holding another weapon
-                    // of the same kind leaves it unchanged.
-                    killpeoplewithweapon = true;
                     killed();
                 }
             } else
@@ -57,9 +57,9 @@ public class KillingPeopleWithAchiement : MonoBehaviour
         {
             if (shootermanager.rWeapon)
             {
-                if (shootermanager.rWeapon.weaponName == WeaponName)
+                killpeoplewithweapon = shootermanager.rWeapon.weaponName == WeaponName;
+                if (killpeoplewithweapon)
                 {
-                    killpeoplewithweapon = true;
                     killed();
                 }
             } else

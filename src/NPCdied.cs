@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Invector;
-using LoadingScreen;
 public class NPCdied : MonoBehaviour
 {
     public GameObject Reward;
