@@ -30,8 +30,6 @@ Host.Frame();
 profile.SetActive(true);
 Host.Frame();
 Console.WriteLine($"Profile: id {panel.id.text}, name {panel.name.text}, gold {panel.gold.text}, picture {panel.profile_img.sprite?.rect.width}x{panel.profile_img.sprite?.rect.height}");
-modes.OnClickArrowRight();
-modes.OnClickArrowLeft();
 // The story button selects the mission mode, then story mode.
 modes.OnSelectMode(true);
 modes.OnSelectStoryMode();

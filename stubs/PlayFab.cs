@@ -11,17 +11,17 @@ using PlayFab.ClientModels;
 namespace PlayFab.ClientModels
 {
     public class LoginWithFacebookRequest { public string AccessToken; public bool CreateAccount; }
-    public class LoginResult { public string PlayFabId; public bool NewlyCreated; }
-    public class GetCatalogItemsRequest { public string CatalogVersion; }
+    public class LoginResult { public string PlayFabId; }
+    public class GetCatalogItemsRequest { }
     public class CatalogItem { public string ItemId; public Dictionary<string, uint> VirtualCurrencyPrices; }
     public class GetCatalogItemsResult { public List<CatalogItem> Catalog; }
     public class StatisticUpdate { public string StatisticName; public int Value; }
     public class UpdatePlayerStatisticsRequest { public List<StatisticUpdate> Statistics; }
     public class UpdatePlayerStatisticsResult { }
     public class AddUserVirtualCurrencyRequest { public string VirtualCurrency; public int Amount; }
-    public class ModifyUserVirtualCurrencyResult { public string VirtualCurrency; public int Balance; }
+    public class ModifyUserVirtualCurrencyResult { public int Balance; }
     public class GetLeaderboardRequest { public string StatisticName; public int StartPosition; public int? MaxResultsCount; }
-    public class PlayerLeaderboardEntry { public string PlayFabId, DisplayName; public int Position, StatValue; }
+    public class PlayerLeaderboardEntry { public string DisplayName; public int Position, StatValue; }
     public class GetLeaderboardResult { public List<PlayerLeaderboardEntry> Leaderboard; }
 }
 
@@ -53,13 +53,12 @@ namespace PlayFab
                 errorCallback(new PlayFabError { ErrorMessage = "Invalid Facebook access token" });
                 return;
             }
-            bool created = !accounts.TryGetValue(token.UserId, out current) && request.CreateAccount;
-            if (created)
+            if (!accounts.TryGetValue(token.UserId, out current) && request.CreateAccount)
                 current = accounts[token.UserId] = new Account { id = (0xA000 + accounts.Count).ToString("X"), name = FB.UserName };
             if (current == null)
                 errorCallback(new PlayFabError { ErrorMessage = "User not found" });
             else
-                resultCallback(new LoginResult { PlayFabId = current.id, NewlyCreated = created });
+                resultCallback(new LoginResult { PlayFabId = current.id });
         }
 
         public static void GetCatalogItems(GetCatalogItemsRequest request, Action<GetCatalogItemsResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -86,7 +85,7 @@ namespace PlayFab
             if (!SignedIn(errorCallback))
                 return;
             current.currency[request.VirtualCurrency] = current.currency.GetValueOrDefault(request.VirtualCurrency) + request.Amount;
-            resultCallback(new ModifyUserVirtualCurrencyResult { VirtualCurrency = request.VirtualCurrency, Balance = current.currency[request.VirtualCurrency] });
+            resultCallback(new ModifyUserVirtualCurrencyResult { Balance = current.currency[request.VirtualCurrency] });
         }
 
         public static void GetLeaderboard(GetLeaderboardRequest request, Action<GetLeaderboardResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -96,7 +95,7 @@ namespace PlayFab
                 {
                     Leaderboard = accounts.Values.Where(a => a.stats.ContainsKey(request.StatisticName))
                         .OrderByDescending(a => a.stats[request.StatisticName]).Skip(request.StartPosition).Take(request.MaxResultsCount ?? 100)
-                        .Select((a, i) => new PlayerLeaderboardEntry { PlayFabId = a.id, DisplayName = a.name, Position = request.StartPosition + i, StatValue = a.stats[request.StatisticName] }).ToList()
+                        .Select((a, i) => new PlayerLeaderboardEntry { DisplayName = a.name, Position = request.StartPosition + i, StatValue = a.stats[request.StatisticName] }).ToList()
                 });
         }
 

@@ -5,11 +5,9 @@ using UnityEngine;
 public class RCCCarControllerV2 : MonoBehaviour
 {
     public bool canControl;
-    public GameObject driver;
 
     void Act(GameObject player)
     {
-        driver = player;
         player.SetActive(false);
         canControl = true;
     }
