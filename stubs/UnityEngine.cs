@@ -211,16 +211,9 @@ namespace UnityEngine
             if (g.destroyed)
                 return;
             g.destroyed = true;
-            routines.RemoveAll(r => r.owner.gameObject == g);
+            Refresh(g);
             foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
-            {
-                if (b.notified)
-                {
-                    b.notified = false;
-                    Call(b, "OnDisable");
-                }
                 Call(b, "OnDestroy");
-            }
             foreach (Transform child in g.transform)
                 Kill(child.gameObject);
             g.transform.parent?.children.Remove(g.transform);
@@ -502,7 +495,7 @@ namespace UnityEngine
         static string path = Directory.GetCurrentDirectory();
 
         /// <summary>A setting: the host points it at the save folder, which the engine makes.</summary>
-        public static string persistentDataPath { get => Directory.CreateDirectory(path).FullName; set => path = value; }
+        public static string persistentDataPath { get => path; set => path = Directory.CreateDirectory(value).FullName; }
     }
 
     /// <summary>Kept in a file under Application.persistentDataPath, so a new run reads them back.</summary>

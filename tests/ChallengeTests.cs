@@ -140,27 +140,22 @@ public class ChallengeTests
         Assert.Equal(50, data.gold);
     }
 
-    [Fact]
-    public void RampJumpChallengePaysOnce()
+    // A challenge on a counter that other scripts raise: its label, then 50 gold once and the marker.
+    static void CounterPaysOnce<T>(string label, Action progress) where T : Component, new()
     {
         PlayfabFacebookAuthExample data = World.New();
-        JumpCarAcheivemnet challenge = Challenge<JumpCarAcheivemnet>(out Text label, out GameObject done);
+        T challenge = Challenge<T>(out Text text, out GameObject done);
         Host.Frame();
-        Assert.StartsWith("Jump from Ramp : ", label.text);
-        PaysOnce(data, challenge, () => JumpCarAcheivemnet.jumped++);
+        Assert.StartsWith(label, text.text);
+        PaysOnce(data, challenge, progress);
         Assert.True(done.activeSelf);
     }
 
     [Fact]
-    public void PlaneUnderBridgeChallengePaysOnce()
-    {
-        PlayfabFacebookAuthExample data = World.New();
-        PassPlaneUnderBridge challenge = Challenge<PassPlaneUnderBridge>(out Text label, out GameObject done);
-        Host.Frame();
-        Assert.StartsWith("Pass Plane Under the Bridge : ", label.text);
-        PaysOnce(data, challenge, () => PassPlaneUnderBridge.passedbridge++);
-        Assert.True(done.activeSelf);
-    }
+    public void RampJumpChallengePaysOnce() => CounterPaysOnce<JumpCarAcheivemnet>("Jump from Ramp : ", () => JumpCarAcheivemnet.jumped++);
+
+    [Fact]
+    public void PlaneUnderBridgeChallengePaysOnce() => CounterPaysOnce<PassPlaneUnderBridge>("Pass Plane Under the Bridge : ", () => PassPlaneUnderBridge.passedbridge++);
 
     // The hacking panel: four question groups (answer field, then three numbers), the first shown.
     static HackingMissionHandler[] Puzzle(out GameObject panel, out GameObject missionSystem)
