@@ -36,7 +36,7 @@ public class DragonDetectPlayer : MonoBehaviour
             // Yaw runs at up to 40 degrees per second.
             transform.root.transform.Rotate(Vector3.up * CnInputManager.GetAxis("Horizontal") * 40 * Time.deltaTime);
 
-            transform.root.transform.Translate(transform.forward * CnInputManager.GetAxis("Vertical_2") * 10 * Time.deltaTime);
+            transform.root.transform.Translate(Vector3.forward * CnInputManager.GetAxis("Vertical_2") * 10 * Time.deltaTime);
             transform.root.transform.Translate(Vector3.left * CnInputManager.GetAxis("Horizontal_2") * -10 * Time.deltaTime);
 
 

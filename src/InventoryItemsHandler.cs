@@ -25,7 +25,7 @@ public class InventoryItemsHandler : MonoBehaviour
         {
             // Update keeps retrying the lookup until the player instance exists, so OnClickEquip
             // assumes it has run at least once after the player spawned.
-            Player = GameObject.Find("vThirdPersonShooter Instance").gameObject;
+            Player = GameObject.Find("vThirdPersonShooter Instance");
         }
     }
 

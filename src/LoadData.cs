@@ -122,8 +122,9 @@ public class LoadData : MonoBehaviour
                 {
                     if (data.playeritems.ContainsValue(iref.id.ToString()))
                     {
-                        // Owned weapons get their paired ammo item, with its amount taken from
-                        // playerstats under the weapon id; 28, 29, 30 and unknown ids add nothing.
+                        // Owned weapons get their paired ammo item once, with its amount taken
+                        // from playerstats under the weapon id; 28, 29, 30 and unknown ids add
+                        // nothing.
                         switch (iref.id)
                         {
                             case 28:
@@ -140,7 +141,8 @@ public class LoadData : MonoBehaviour
                                 {
                                     Second_iref.amount = int.Parse(data.playerstats[iref.id.ToString()]);
                                 }
-                                ium.AddItem(Second_iref);
+                                if (!ium.ContainItem(Second_iref.id))
+                                    ium.AddItem(Second_iref);
                                 break;
                             case 16:
                                 ItemReference Sec_iref = new ItemReference(18);
@@ -148,7 +150,8 @@ public class LoadData : MonoBehaviour
                                 {
                                     Sec_iref.amount = int.Parse(data.playerstats[iref.id.ToString()]);
                                 }
-                                ium.AddItem(Sec_iref);
+                                if (!ium.ContainItem(Sec_iref.id))
+                                    ium.AddItem(Sec_iref);
                                 break;
 
                             case 12:
@@ -157,7 +160,8 @@ public class LoadData : MonoBehaviour
                                 {
                                     Sec_iref1.amount = int.Parse(data.playerstats[iref.id.ToString()]);
                                 }
-                                ium.AddItem(Sec_iref1);
+                                if (!ium.ContainItem(Sec_iref1.id))
+                                    ium.AddItem(Sec_iref1);
                                 break;
                             case 15:
                                 ItemReference Sec_iref2 = new ItemReference(19);
@@ -165,7 +169,8 @@ public class LoadData : MonoBehaviour
                                 {
                                     Sec_iref2.amount = int.Parse(data.playerstats[iref.id.ToString()]);
                                 }
-                                ium.AddItem(Sec_iref2);
+                                if (!ium.ContainItem(Sec_iref2.id))
+                                    ium.AddItem(Sec_iref2);
                                 break;
                             case 11:
                                 ItemReference Sec_iref3 = new ItemReference(13);
@@ -173,7 +178,8 @@ public class LoadData : MonoBehaviour
                                 {
                                     Sec_iref3.amount = int.Parse(data.playerstats[iref.id.ToString()]);
                                 }
-                                ium.AddItem(Sec_iref3);
+                                if (!ium.ContainItem(Sec_iref3.id))
+                                    ium.AddItem(Sec_iref3);
                                 break;
                             default:
                                 break;
@@ -197,7 +203,8 @@ public class LoadData : MonoBehaviour
         {
             // The tutorial store offers only item 10.
             ItemReference iref = new ItemReference(10);
-            ium.AddItem(iref);
+            if (!ium.ContainItem(iref.id))
+                ium.AddItem(iref);
 
         }
     }

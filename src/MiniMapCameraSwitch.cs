@@ -19,6 +19,15 @@ public class MiniMapCameraSwitch : MonoBehaviour
         
     }
 
+    // Disabling stops the wait, so an inventory still hidden is restored here.
+    void OnDisable()
+    {
+        if (temp)
+        {
+            temp.SetActive(true);
+        }
+    }
+
     // Update is called once per frame
     void Update()
     {
@@ -34,6 +43,7 @@ public class MiniMapCameraSwitch : MonoBehaviour
         if (temp)
         {
             temp.SetActive(true);
+            temp = null;
         }
         
     }

@@ -67,8 +67,8 @@ public class ModesButtonHandler : MonoBehaviour
         if (data.playerstats.ContainsKey("highlevel"))
         {
             MissionSystemHandler.levelsystem = true;
-            // Below 13 loads Main City, 13–14 Fantasy City, 15–16 Main City again, and 17–18 Final
-            // Fight.
+            // Below 13 loads Main City, 13–14 Fantasy City, 15–16 Main City again, and 17 and above
+            // Final Fight.
             if (int.Parse(data.playerstats["highlevel"]) < 13)
             {
                 SceneManager.LoadScene("Main City");
@@ -81,7 +81,7 @@ public class ModesButtonHandler : MonoBehaviour
             {
                 SceneManager.LoadScene("Main City");
             }
-            else if (int.Parse(data.playerstats["highlevel"]) >= 17 && int.Parse(data.playerstats["highlevel"]) <= 18)
+            else if (int.Parse(data.playerstats["highlevel"]) >= 17)
             {
                 SceneManager.LoadScene("Final Fight");
             }

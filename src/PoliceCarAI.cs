@@ -38,7 +38,7 @@ public class PoliceCarAI : MonoBehaviour
             // and the gun script takes over.
             if (Vector3.Distance(transform.root.transform.position, player.transform.position) > 2)
             {
-                transform.root.position = Vector3.MoveTowards(transform.position, player.transform.position,0.5f*Time.deltaTime);
+                transform.root.position = Vector3.MoveTowards(transform.root.position, player.transform.position,0.5f*Time.deltaTime);
             }
             else
             {

@@ -159,6 +159,7 @@ public class MissionTests
     [InlineData("13", "Fantasy City")]
     [InlineData("15", "Main City")]
     [InlineData("17", "Final Fight")]
+    [InlineData("19", "Final Fight")]
     public void StoryModeLoadsTheSceneOfTheSavedLevel(string highlevel, string scene)
     {
         PlayfabFacebookAuthExample data = World.New();

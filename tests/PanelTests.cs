@@ -137,6 +137,12 @@ public class PanelTests
         Assert.False(inventory.activeSelf);
         World.Run(1.05f);
         Assert.True(inventory.activeSelf);
+        minimap.SetActive(false);
+        minimap.SetActive(true);
+        Host.Frame();
+        Assert.False(inventory.activeSelf);
+        minimap.SetActive(false);
+        Assert.True(inventory.activeSelf);
     }
 
     [Fact]

@@ -110,6 +110,7 @@ public class ProfileTests
         Assert.Equal((30, 1), (store.items.Single(i => i.id == 14).amount, store.items.Single(i => i.id == 18).amount));
         panel.OnClickStore();
         Assert.Single(store.items, i => i.id == 11);
+        Assert.Single(store.items, i => i.id == 14);
     }
 
     [Fact]
@@ -117,6 +118,7 @@ public class ProfileTests
     {
         World.New();
         LoadData panel = Panel();
+        panel.OnClickTutorailStore();
         panel.OnClickTutorailStore();
         Assert.Equal(10, panel.GetComponent<vItemManager>().items.Single().id);
     }

@@ -63,6 +63,12 @@ public class VehicleTests
         Assert.InRange(dragon.transform.position.y, 44.9f, 45.2f);
         CnInputManager.SetAxis("Vertical", 0);
         CnInputManager.SetAxis("Horizontal", 0);
+        CnInputManager.SetAxis("Vertical_2", 1);
+        Vector3 start = dragon.transform.position;
+        World.Run(1);
+        Vector3 moved = dragon.transform.position - start;
+        Assert.True(Vector3.Dot(moved, dragon.transform.forward) > 0.99f * moved.magnitude);
+        CnInputManager.SetAxis("Vertical_2", 0);
         seat.onClickFlyPlane();
         Vector3 before = dragon.transform.position;
         World.Run(1);
@@ -114,17 +120,20 @@ public class VehicleTests
         Assert.False(player.activeSelf);
     }
 
-    static GameObject PoliceCar(out GameObject gun)
+    // The chase script sits on a trigger child ahead of the car's root.
+    static GameObject PoliceCar(out GameObject gun, out GameObject trigger)
     {
         GameObject car = World.Obj("Police Car");
         car.AddComponent<AIVehicle>();
         car.AddComponent<VehicleControl>();
         car.AddComponent<CarComponents>();
+        trigger = World.Obj("Trigger", car);
+        trigger.transform.localPosition = new Vector3(0, 0, 1);
         for (int i = 0; i < 7; i++)
-            World.Obj("Part " + i, car);
-        gun = World.Obj("Gun", car);
+            World.Obj("Part " + i, trigger);
+        gun = World.Obj("Gun", trigger);
         gun.AddComponent<PoliceCarGunFocus>().enabled = false;
-        car.AddComponent<PoliceCarAI>();
+        trigger.AddComponent<PoliceCarAI>();
         return car;
     }
 
@@ -135,9 +144,9 @@ public class VehicleTests
     {
         World.New();
         PlayerWantedLevelHandler.wantedlevel = 2;
-        GameObject player = Player(new Vector3(0, 0, 10)), car = PoliceCar(out GameObject gun);
+        GameObject player = Player(new Vector3(0, 0, 10)), car = PoliceCar(out GameObject gun, out GameObject trigger);
         Host.Frame();
-        car.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+        trigger.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         Host.Frame();
         Assert.False(Driving(car));
         Assert.InRange(car.transform.position.z, 0.005f, 0.02f);
@@ -156,9 +165,9 @@ public class VehicleTests
     {
         World.New();
         GameObject point = World.Obj("PolicePoint"), officer = World.Obj("Officer", point);
-        GameObject player = Player(new Vector3(0, 0, 10)), car = PoliceCar(out _);
+        GameObject player = Player(new Vector3(0, 0, 10)), car = PoliceCar(out _, out GameObject trigger);
         Host.Frame();
-        car.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+        trigger.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         Host.Frame();
         Assert.True(Driving(car) && officer);
         PlayerWantedLevelHandler.wantedlevel = 1;
