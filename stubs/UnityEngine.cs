@@ -525,9 +525,11 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Prefs[key] = value.ToString();
         public static void SetString(string key, string value) => Prefs[key] = value;
 
+        // Prefs is read first: it settles which file belongs to the current save folder.
         public static void Save()
         {
-            File.WriteAllText(file, JsonSerializer.Serialize(Prefs));
+            string json = JsonSerializer.Serialize(Prefs);
+            File.WriteAllText(file, json);
         }
     }
 
