@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class DestroyCarsAchivement : MonoBehaviour
 {
-    int KillPeople, startcount;
+    int DestroyCars, startcount;
     PlayfabFacebookAuthExample data;
 
     private void OnEnable()
@@ -15,7 +15,7 @@ public class DestroyCarsAchivement : MonoBehaviour
 
         // The target is 3 to 5 more cars, because the upper bound of the integer Random.Range is
         // excluded.
-        KillPeople = Random.Range(3, 6);
+        DestroyCars = Random.Range(3, 6);
         if (data.playerstats.ContainsKey("carsdestroyed"))
         {
             // The baseline is taken on enable, so only cars destroyed after that point count
@@ -31,7 +31,7 @@ public class DestroyCarsAchivement : MonoBehaviour
     {
         // A player who has destroyed no car yet has no "carsdestroyed" entry, which counts as 0.
         int destroyedcount = data.playerstats.ContainsKey("carsdestroyed") ? int.Parse(data.playerstats["carsdestroyed"]) : 0;
-        if (destroyedcount - startcount >= KillPeople)
+        if (destroyedcount - startcount >= DestroyCars)
         {
             data.gold += 50;
             // Deactivating straight after the save stops Update from paying the reward again on
@@ -45,7 +45,7 @@ public class DestroyCarsAchivement : MonoBehaviour
             this.transform.parent.parent.GetChild(0).GetChild(1).gameObject.SetActive(false);
             this.transform.parent.parent.GetChild(0).GetChild(0).gameObject.SetActive(true);
 
-            this.transform.parent.parent.GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "Kills : " + (startcount + KillPeople - destroyedcount);
+            this.transform.parent.parent.GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "Kills : " + (startcount + DestroyCars - destroyedcount);
         }
     }
 }

@@ -86,18 +86,18 @@ public class DragonDetectPlayer : MonoBehaviour
         GameUI.flyID = 2;
         HeliCam.GetComponent<FollowTargetCamera>().Target = transform.root.gameObject.transform;
 
-        GameObject ChopperSitPoint = this.gameObject;
+        GameObject DragonSitPoint = this.gameObject;
 
-        if (ChopperSitPoint.transform.childCount == 0)
+        if (DragonSitPoint.transform.childCount == 0)
         {
             temp = GameObject.FindGameObjectWithTag("Player");
             // worldPositionStays is false, so the player's local transform is kept relative to the
             // seat.
-            temp.transform.SetParent(ChopperSitPoint.transform, false);
+            temp.transform.SetParent(DragonSitPoint.transform, false);
             // MoveTowards moves only one frame's step, so this is a small nudge rather than a full
             // snap.
-            temp.transform.position = Vector3.MoveTowards(temp.transform.position, ChopperSitPoint.transform.position, Time.deltaTime * 3f);
-            temp.transform.rotation = Quaternion.RotateTowards(temp.transform.rotation, ChopperSitPoint.transform.rotation, Time.deltaTime * 250);
+            temp.transform.position = Vector3.MoveTowards(temp.transform.position, DragonSitPoint.transform.position, Time.deltaTime * 3f);
+            temp.transform.rotation = Quaternion.RotateTowards(temp.transform.rotation, DragonSitPoint.transform.rotation, Time.deltaTime * 250);
             this.transform.root.GetComponent<Rigidbody>().useGravity = false;
 
         }
@@ -107,7 +107,7 @@ public class DragonDetectPlayer : MonoBehaviour
             temp.transform.SetParent(null, true);
             // The scale is set back to 0.5 on leaving, because reparenting can change it.
             temp.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-            temp.transform.position = ChopperSitPoint.transform.position;
+            temp.transform.position = DragonSitPoint.transform.position;
             temp.transform.rotation = Quaternion.identity;
             this.transform.root.GetComponent<Rigidbody>().useGravity = true;
 

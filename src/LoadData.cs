@@ -323,24 +323,24 @@ public class LoadData : MonoBehaviour
     {
         string temp = "carsdestroyed";
         data = FindObjectOfType<PlayfabFacebookAuthExample>().GetComponent<PlayfabFacebookAuthExample>();
-        int temp_kills;
+        int temp_cars;
         if (data.playerstats.ContainsKey(temp))
         {
-            temp_kills = int.Parse(data.playerstats[temp]);
+            temp_cars = int.Parse(data.playerstats[temp]);
         } else
         {
-            temp_kills = 0;
+            temp_cars = 0;
         }
-        temp_kills++;
+        temp_cars++;
         if (data.playerstats.ContainsKey(temp))
         {
             data.playerstats.Remove(temp);
         }
 
-        data.playerstats.Add(temp, temp_kills.ToString());
+        data.playerstats.Add(temp, temp_cars.ToString());
         if (data.internet)
         {
-            data.OnUpdateStats(temp, temp_kills);
+            data.OnUpdateStats(temp, temp_cars);
         }
         data.SaveWithOutLoadingScene();
     }
