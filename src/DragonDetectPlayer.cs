@@ -19,25 +19,25 @@ public class DragonDetectPlayer : MonoBehaviour
         {
 
             // Climbing stops at a height of 45, while descending has no lower limit here.
-            if (transform.root.transform.position.y < 45 && CnInputManager.GetAxis("Vertical") > 0)
+            if (transform.root.position.y < 45 && CnInputManager.GetAxis("Vertical") > 0)
             {
 
                 // At full stick this gives 10 units per second, scaled by frame time so speed does
                 // not depend on frame rate.
-                transform.root.transform.Translate(Vector3.up * CnInputManager.GetAxis("Vertical") * 10 * Time.deltaTime);
+                transform.root.Translate(Vector3.up * CnInputManager.GetAxis("Vertical") * 10 * Time.deltaTime);
 
             }
 
             else if (CnInputManager.GetAxis("Vertical") < 0)
             {
-                transform.root.transform.Translate(Vector3.up * CnInputManager.GetAxis("Vertical") * 10 * Time.deltaTime);
+                transform.root.Translate(Vector3.up * CnInputManager.GetAxis("Vertical") * 10 * Time.deltaTime);
             }
 
             // Yaw runs at up to 40 degrees per second.
-            transform.root.transform.Rotate(Vector3.up * CnInputManager.GetAxis("Horizontal") * 40 * Time.deltaTime);
+            transform.root.Rotate(Vector3.up * CnInputManager.GetAxis("Horizontal") * 40 * Time.deltaTime);
 
-            transform.root.transform.Translate(Vector3.forward * CnInputManager.GetAxis("Vertical_2") * 10 * Time.deltaTime);
-            transform.root.transform.Translate(Vector3.left * CnInputManager.GetAxis("Horizontal_2") * -10 * Time.deltaTime);
+            transform.root.Translate(Vector3.forward * CnInputManager.GetAxis("Vertical_2") * 10 * Time.deltaTime);
+            transform.root.Translate(Vector3.left * CnInputManager.GetAxis("Horizontal_2") * -10 * Time.deltaTime);
 
 
         }
@@ -47,7 +47,7 @@ public class DragonDetectPlayer : MonoBehaviour
         if (!firstclickonflyPlane)
         {
 
-            transform.root.transform.Translate(Vector3.forward * 10 * Time.deltaTime);
+            transform.root.Translate(Vector3.forward * 10 * Time.deltaTime);
 
         }
 
@@ -84,7 +84,7 @@ public class DragonDetectPlayer : MonoBehaviour
     public void OnClickDriveDragon()
     {
         GameUI.flyID = 2;
-        HeliCam.GetComponent<FollowTargetCamera>().Target = transform.root.gameObject.transform;
+        HeliCam.GetComponent<FollowTargetCamera>().Target = transform.root;
 
         GameObject DragonSitPoint = this.gameObject;
 

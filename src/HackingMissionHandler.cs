@@ -14,7 +14,7 @@ public class HackingMissionHandler : MonoBehaviour
 
     void Start()
     {
-        this.gameObject.transform.GetChild(0).GetComponent<InputField>().text = string.Empty;
+        this.transform.GetChild(0).GetComponent<InputField>().text = string.Empty;
 
     }
 
@@ -95,7 +95,7 @@ public class HackingMissionHandler : MonoBehaviour
     public void CheckAnswer()
     {
         // This is an exact string match, so extra spaces or leading zeros count as wrong.
-        if (this.gameObject.transform.GetChild(0).GetComponent<InputField>().text.Equals(string.Empty + ans))
+        if (this.transform.GetChild(0).GetComponent<InputField>().text.Equals(string.Empty + ans))
         {
             MissionSystemHandler.HackingWriteAnswers++;
         }

@@ -47,7 +47,7 @@ public class HelicopterDetectPlayer : MonoBehaviour
     public void OnClickDriveHeli()
     {
         GameUI.flyID = 0;
-        HeliCam.GetComponent<FollowTargetCamera>().Target = transform.root.gameObject.transform;
+        HeliCam.GetComponent<FollowTargetCamera>().Target = transform.root;
 
 
         // This assumes the root has a child named "Sit Point"; otherwise Find returns null and

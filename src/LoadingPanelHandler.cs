@@ -13,7 +13,7 @@ public class LoadingPanelHandler : MonoBehaviour
         if (GameObject.FindGameObjectWithTag("Inventory"))
         {
             
-            inventory = GameObject.FindGameObjectWithTag("Inventory").gameObject;
+            inventory = GameObject.FindGameObjectWithTag("Inventory");
             // Keeps the inventory in a shared static so it can be re-shown even if this panel
             // never found it.
             PlayerWantedLevelHandler.Inventory_Temp = inventory;
@@ -23,7 +23,7 @@ public class LoadingPanelHandler : MonoBehaviour
         }
         if (GameObject.FindGameObjectWithTag("MiniMap"))
         {
-            minimap = GameObject.FindGameObjectWithTag("MiniMap").gameObject;
+            minimap = GameObject.FindGameObjectWithTag("MiniMap");
             minimap.SetActive(false);
         }
         // Forces the game paused every frame while the loading panel is active.

@@ -33,10 +33,10 @@ public class PoliceCarAI : MonoBehaviour
             transform.root.GetComponent<AIVehicle>().enabled = false;
             transform.root.GetComponent<VehicleControl>().enabled = false;
             transform.root.GetComponent<CarComponents>().enabled = false;
-            transform.root.transform.LookAt(player.transform);
+            transform.root.LookAt(player.transform);
             // Beyond 2 units the car closes in at 0.5 units per second; within 2 units it stops
             // and the gun script takes over.
-            if (Vector3.Distance(transform.root.transform.position, player.transform.position) > 2)
+            if (Vector3.Distance(transform.root.position, player.transform.position) > 2)
             {
                 transform.root.position = Vector3.MoveTowards(transform.root.position, player.transform.position,0.5f*Time.deltaTime);
             }

@@ -66,7 +66,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; }
         public bool activeSelf { get; internal set; } = true;
-        public GameObject gameObject => this;
         public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public GameObject(string name = "New Game Object")
