@@ -502,12 +502,13 @@ namespace UnityEngine
     {
         internal static string file;
         static Dictionary<string, string> prefs;
+        static string Current => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
 
         static Dictionary<string, string> Prefs
         {
             get
             {
-                string path = Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+                string path = Current;
                 if (file != path)
                 {
                     file = path;
@@ -524,11 +525,9 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Prefs[key] = value.ToString();
         public static void SetString(string key, string value) => Prefs[key] = value;
 
-        // Prefs is read first: it settles which file belongs to the current save folder.
         public static void Save()
         {
-            string json = JsonSerializer.Serialize(Prefs);
-            File.WriteAllText(file, json);
+            File.WriteAllText(Current, JsonSerializer.Serialize(Prefs));
         }
     }
 
